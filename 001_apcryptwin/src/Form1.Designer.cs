@@ -206,6 +206,7 @@ namespace apcryptwin
             this.csvFile.TabIndex = 0;
             this.csvFile.Tag = "";
             this.csvFile.Validating += new System.ComponentModel.CancelEventHandler(this.csvFile_Validating);
+            this.csvFile.TextChanged += new System.EventHandler(this.csvFile_TextChanged);
             // 
             // columnsBox
             // 
