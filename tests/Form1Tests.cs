@@ -71,7 +71,12 @@ namespace Security.Tests
             using (Form1 form = ShownForm())
             {
                 string csv = PeopleCsv();
+                string shortRow = Path.Combine(Path.GetDirectoryName(csv), "short.csv");
+                File.WriteAllLines(shortRow, new[] { "Name,City,Note", "Smith,Leeds" });
                 Get<CheckBox>(form, "fdrCheck").Checked = true;
+                Get<TextBox>(form, "csvFile").Text = shortRow;
+                Call(form, "displayColumns");
+                Assert.Equal(new[] { "Name [Smith]", "City [Leeds]", "Note" }, Items(form));
                 EnterCsv(form, csv);
                 Assert.Equal(new[] { "Name [Smith]", "City [Leeds]" }, Items(form));
 

@@ -193,6 +193,7 @@ namespace apcryptwin
                 string[] header = CsvParser.Split(this.srCSVParsData);
                 string[] dataRow = null;
                 string csvline = sr.ReadLine();
+                sr.Close();
 
 
                 if (csvline != null)
@@ -205,8 +206,8 @@ namespace apcryptwin
                     string item = header[i];
                     // Sample values are appended only when the first row holds column names,
                     // giving items such as "Name [Smith]"; otherwise each item is the raw field
-                    // from the first data row.
-                    if ((dataRow != null) && (fdrCheck.Checked))
+                    // from the first data row. A column missing from a short sample row gets none.
+                    if ((dataRow != null) && (fdrCheck.Checked) && (i < dataRow.Length))
                     {
                         item += " [" + dataRow[i] + "]";
                     }
@@ -261,8 +262,8 @@ namespace apcryptwin
 
         /// <summary>
         /// Records the path as accepted, then shows or clears the file error. With displayColumnsYN
-        /// false it only checks that the file exists, which is how encryptButton_Click validates
-        /// without rebuilding the list and losing the ticked columns.
+        /// false it only checks that the file exists, which is how encryptButton_Click validates an
+        /// unchanged path without rebuilding the list and losing the ticked columns.
         /// </summary>
         private void csvValid(bool displayColumnsYN)
         {
@@ -426,6 +427,7 @@ namespace apcryptwin
                     reader.XmlResolver = null;
                     reader.Read();
                     xD.Load(reader);
+                    reader.Close();
                     string xmldata = xD.OuterXml;  
 
                     apfEncryption ap = Evmeria.Framework.Messaging.XmlSerializer.Deserialize(xmldata, typeof(apfEncryption)) as apfEncryption;
@@ -485,7 +487,6 @@ namespace apcryptwin
                     {
                         MessageBox.Show("CSV file has more than one group of settings. Please correct and try again.", standardCaption, MessageBoxButtons.OK, MessageBoxIcon.Warning);
                     }
-                    reader.Close();
                     this.settingsFileName = this.openFileDialog2.FileName;
                     this.csvValid(true);
                 }
@@ -593,9 +594,9 @@ namespace apcryptwin
                 }
                 else
                 {
-                    // Passing false checks only that the CSV still exists, so the user's ticked
-                    // columns survive validation.
-                    csvValid(false);
+                    // An unchanged path is only checked to still exist, so the user's ticked
+                    // columns survive validation; a path typed but not yet left is re-read.
+                    csvValid(csvFile.Modified);
                     if (mapCheck.Checked)
                     {
                         mapValid();
@@ -611,8 +612,8 @@ namespace apcryptwin
                         keyErrorProvider.SetError(key, "");
                     }
 
-                    // A column error is raised only when the list is shown with nothing ticked;
-                    // when no list is loaded, the column check sets no error.
+                    // A column error is raised when the list is shown with nothing ticked; when
+                    // no list is loaded, the error left by displayColumns stands.
                     if (columnsBox.Controls.IndexOf(chkListBox) > -1)
                     {
                         if (this.chkListBox.CheckedItems.Count == 0)
@@ -623,10 +624,6 @@ namespace apcryptwin
                         {
                             columnsErrorProvider.SetError(chkListBox, "");
                         }
-                    }
-                    else
-                    {
-                        columnsErrorProvider.SetError(chkListBox, "");
                     }
 
                     if (csvFileErrorProvider.GetError(csvFile) == "" &&
