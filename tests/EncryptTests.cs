@@ -68,13 +68,13 @@ namespace Security.Tests
         {
             string folder = NewFolder();
             string csv = Path.Combine(folder, "data.csv");
-            File.WriteAllLines(csv, new[] { "exported today", "1,Smith", "2,Jones" });
+            File.WriteAllLines(csv, new[] { "exported today", "1,Smith", "2,Jones", "3" });
             string settings = Settings(folder, CsvGroup(csv, "<firstRow>1</firstRow><encryptFieldsByIndex><field>1</field></encryptFieldsByIndex>"));
-            string output = Path.Combine(folder, "data.txt");
+            Environment.CurrentDirectory = folder;
 
-            new Encrypt().File(csv, output, settings);
+            new Encrypt().File(csv, "data.txt", settings);
 
-            Assert.Equal(new[] { "exported today", "1," + Cipher("Smith"), "2," + Cipher("Jones") }, File.ReadAllLines(output));
+            Assert.Equal(new[] { "exported today", "1," + Cipher("Smith"), "2," + Cipher("Jones"), "3" }, File.ReadAllLines(Path.Combine(folder, "data.txt")));
         }
 
         [Fact]
@@ -121,14 +121,14 @@ namespace Security.Tests
         {
             string folder = NewFolder();
             string aqd = Path.Combine(folder, "data.aqd");
-            File.WriteAllLines(aqd, new[] { "<F FieldName=\"Name\" Value=\"Smith\"/><F FieldName=\"City\" Value=\"Leeds\"/>", "<Header Version=\"1\"/>" });
+            File.WriteAllLines(aqd, new[] { "<F FieldName=\"Name\" Value=\"Smith\"/><F FieldName=\"City\" Value=\"Leeds\"/><F FieldName=\"NameType\" Value=\"Given\"/>", "<Header Version=\"1\"/>" });
             string settings = Settings(folder, "<encryptAqd fileName=\"" + aqd + "\"><key>" + Key + "</key>"
                 + "<encryptFields><field>Name</field></encryptFields></encryptAqd>");
             string output = Path.Combine(folder, "data.txt");
 
             new Encrypt().File(aqd, output, settings);
 
-            Assert.Equal(new[] { "<F FieldName=\"Name\" Value=\"" + Cipher("Smith") + "\"/><F FieldName=\"City\" Value=\"Leeds\"/>", "<Header Version=\"1\"/>" },
+            Assert.Equal(new[] { "<F FieldName=\"Name\" Value=\"" + Cipher("Smith") + "\"/><F FieldName=\"City\" Value=\"Leeds\"/><F FieldName=\"NameType\" Value=\"Given\"/>", "<Header Version=\"1\"/>" },
                 File.ReadAllLines(output));
         }
 

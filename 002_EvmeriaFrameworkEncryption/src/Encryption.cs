@@ -432,7 +432,7 @@ namespace Evmeria.Framework.Encryption
         private void CreateFolder(string path)
         {
             string outputPath = Path.GetDirectoryName(path);
-            if (!Directory.Exists(outputPath))
+            if (outputPath != "" && !Directory.Exists(outputPath))
             {
                 Directory.CreateDirectory(outputPath);
             }
@@ -521,7 +521,7 @@ namespace Evmeria.Framework.Encryption
                 string field = fields[i];
                 foreach (string encFieldName in encFieldNames)
                 {
-                    if (field.StartsWith(encFieldName))
+                    if (field.StartsWith(encFieldName + @""""))
                     {
                         string[] value = fields[i].Split('"');
                         value[2] = EncryptString(value[2]);
@@ -612,7 +612,11 @@ namespace Evmeria.Framework.Encryption
             string[] fields = Framework.Text.CsvParser.Split(ln);
             for (int i = 0; i < idx.Count; i++)
             {
-                fields[idx[i]] = EncryptString(fields[idx[i]]);
+                // A short or blank line is written with the columns it has
+                if (idx[i] < fields.Length)
+                {
+                    fields[idx[i]] = EncryptString(fields[idx[i]]);
+                }
             }
             return String.Join(",", fields);
         }
@@ -704,8 +708,8 @@ namespace Evmeria.Framework.Encryption
             }
             else
             {
-                throw new ArgumentOutOfRangeException(string.Format(
-                    "Configuration error. Unknown encryptType", encPrm.GetType().Name));
+                throw new ArgumentOutOfRangeException("encPrm", string.Format(
+                    "Configuration error. Unknown encryptType {0}", encPrm.GetType().Name));
             }
         }
         public void File(string plaintextFilename, string ciphertextFilename, string configFilename)
