@@ -382,17 +382,17 @@ namespace Evmeria.Framework.Encryption
         {
             // Verify encryption settings are unchanged
             Guid eMD5 = Md5Sum.GetMd5SumAsGuid(mEngine.Encrypt(cStandardText));
-            string sbstEMD5 = eMD5.ToString("N").ToUpper();
+            string checkString = eMD5.ToString("N").ToUpper();
             if (mEncPrm.CheckString != null)
             {
-                if (!mEncPrm.CheckString.Equals(sbstEMD5))
+                if (!mEncPrm.CheckString.Equals(checkString))
                 {
                     throw new InvalidOperationException("Encryption settings have changed since last run.");
                 }
             }
             else
             {
-                mEncPrm.CheckString = sbstEMD5;
+                mEncPrm.CheckString = checkString;
             }
 
             // Create output directory
@@ -447,9 +447,7 @@ namespace Evmeria.Framework.Encryption
                 writer.WriteLine("ciphertext,plaintext");
                 foreach (KeyValuePair<string, string> pair in mPlain2CipherMap)
                 {
-                    string pln = pair.Key;
-                    string ecp = pair.Value;
-                    writer.WriteLine(string.Format("{0},{1}", ecp, pln));
+                    writer.WriteLine(string.Format("{0},{1}", pair.Value, pair.Key));
                 }
                 writer.Close();
             }
@@ -477,7 +475,7 @@ namespace Evmeria.Framework.Encryption
     {
         private const string cFieldStart = @"FieldName=""";
 
-        public AqdEncryptor(encryptAqdType encPrm): base((encryptType)encPrm) { }
+        public AqdEncryptor(encryptAqdType encPrm): base(encPrm) { }
 
         private encryptAqdType encPrm
         {
@@ -537,7 +535,7 @@ namespace Evmeria.Framework.Encryption
     class CsvEncryptor : EncryptorBase
     {
         public CsvEncryptor(encryptCsvType encPrm)
-            : base((encryptType) encPrm) { }
+            : base(encPrm) { }
 
         private encryptCsvType encPrm 
         {
@@ -547,7 +545,7 @@ namespace Evmeria.Framework.Encryption
         protected override void EncryptFile(string plaintextFilename, string ciphertextFilename)
         {
             int fRow = encPrm.FirstRow;
-            bool obyname = encPrm.Item is encryptCsvTypeEncryptFieldsByName;
+            bool byName = encPrm.Item is encryptCsvTypeEncryptFieldsByName;
 
             using (TextReader reader = File.OpenText(plaintextFilename))
             {
@@ -566,7 +564,7 @@ namespace Evmeria.Framework.Encryption
                         else if (iline == fRow)
                         {
                             // Get encryptable column indices
-                            if (obyname)
+                            if (byName)
                             {
                                 List<string> encFieldNames = (encPrm.Item as encryptCsvTypeEncryptFieldsByName).Field;
                                 idx = new List<int>();
@@ -585,7 +583,7 @@ namespace Evmeria.Framework.Encryption
                             }
 
                             // Write out the line. If encrypting by name, just write-it-out
-                            if (obyname)
+                            if (byName)
                             {
                                 writer.WriteLine(line);
                             }
@@ -783,7 +781,7 @@ namespace Evmeria.Framework.Encryption
     class EncryptionEngine
     {
         private const int cMinLength = 1;
-        private const int cMinLengthToEncrypt = 32;
+        private const int cKeyLength = 32;
 
         private const string cIV = "lkjiouasdflkjuke";
 
@@ -793,7 +791,7 @@ namespace Evmeria.Framework.Encryption
 
         public EncryptionEngine(string key)
         {
-            if (key.Length != EncryptionEngine.cMinLengthToEncrypt)
+            if (key.Length != EncryptionEngine.cKeyLength)
             {
                 throw new ArgumentException("Invalid key length", "key");
             }
