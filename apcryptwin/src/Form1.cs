@@ -45,7 +45,7 @@ namespace apcryptwin
         /// it again to turn checked indices into column names, so it must stay in step with the
         /// list's items.
         /// </summary>
-        private string srCSVParsData;
+        private string headerLine;
         /// <summary>
         /// Column selections read from a settings file, waiting for the next displayColumns to tick
         /// them; index selections are stored as strings and converted back there, and the list is
@@ -181,16 +181,16 @@ namespace apcryptwin
             // items from the previous file behind.
             this.chkListBox.Items.Clear();
             this.columnsBox.Controls.Remove(chkListBox);
-            this.srCSVParsData = null;
+            this.headerLine = null;
             this.columnsErrorProvider.SetError(this.chkListBox, "");
             StreamReader sr = File.OpenText(this.csvFile.Text);
             for (int i = 0; i < this.firstRow.Value; i++)
             {
-                this.srCSVParsData = sr.ReadLine();
+                this.headerLine = sr.ReadLine();
             }
-            if (this.srCSVParsData != null)
+            if (this.headerLine != null)
             {
-                string[] header = CsvParser.Split(this.srCSVParsData);
+                string[] header = CsvParser.Split(this.headerLine);
                 string[] dataRow = null;
                 string csvline = sr.ReadLine();
                 sr.Close();
@@ -430,56 +430,56 @@ namespace apcryptwin
                     reader.Close();
                     string xmldata = xD.OuterXml;  
 
-                    apfEncryption ap = Evmeria.Framework.Messaging.XmlSerializer.Deserialize(xmldata, typeof(apfEncryption)) as apfEncryption;
+                    apfEncryption encryptions = Evmeria.Framework.Messaging.XmlSerializer.Deserialize(xmldata, typeof(apfEncryption)) as apfEncryption;
                     // Exactly one group is accepted; any other count shows the warning and leaves
                     // the form as initialiseScreen reset it, apart from the settings file name
                     // that is still recorded below.
-                    if (ap.Items.Count == 1)
+                    if (encryptions.Items.Count == 1)
                     {
-                        foreach (object et in ap.Items)
+                        foreach (object item in encryptions.Items)
                         {
-                            if (et is encryptCsvType)
+                            if (item is encryptCsvType)
                             {
-                                encryptCsvType et1 = et as encryptCsvType;
+                                encryptCsvType encryption = item as encryptCsvType;
 
                                 // By-name selections imply a header row, so fdrCheck is ticked;
                                 // by-index selections untick it. A null Item, which saveSettings
                                 // writes when no column is ticked, is accepted with no selections.
-                                if (et1.Item is encryptCsvTypeEncryptFieldsByName)
+                                if (encryption.Item is encryptCsvTypeEncryptFieldsByName)
                                 {
                                     this.byIndex = false;
                                     this.fdrCheck.Checked = true;
-                                    encryptCsvTypeEncryptFieldsByName f = et1.Item as encryptCsvTypeEncryptFieldsByName;
-                                    foreach (string field in f.Field)
+                                    encryptCsvTypeEncryptFieldsByName colNames = encryption.Item as encryptCsvTypeEncryptFieldsByName;
+                                    foreach (string field in colNames.Field)
                                     {
                                         this.columnNames.Add(field);
                                     }
                                 }
-                                else if (et1.Item is encryptCsvTypeEncryptFieldsByIndex)
+                                else if (encryption.Item is encryptCsvTypeEncryptFieldsByIndex)
                                 {
                                     this.byIndex = true;
                                     this.fdrCheck.Checked = false;
-                                    encryptCsvTypeEncryptFieldsByIndex f = et1.Item as encryptCsvTypeEncryptFieldsByIndex;
-                                    foreach (int field in f.Field)
+                                    encryptCsvTypeEncryptFieldsByIndex colIndexes = encryption.Item as encryptCsvTypeEncryptFieldsByIndex;
+                                    foreach (int field in colIndexes.Field)
                                     {
                                         this.columnNames.Add(field.ToString());
                                     }
                                 }
-                                else if (et1.Item != null)
+                                else if (encryption.Item != null)
                                 {
                                     throw new Exception("Invalid Encryption Type.");
                                 }
 
-                                this.csvFile.Text = et1.FileName;
-                                if (et1.MapFilename != "")
+                                this.csvFile.Text = encryption.FileName;
+                                if (encryption.MapFilename != "")
                                 {
                                     this.mapCheck.Checked = true;
-                                    this.mapFile.Text = et1.MapFilename;
+                                    this.mapFile.Text = encryption.MapFilename;
                                 }
                                 // The file stores a zero-based row while firstRow is one-based, so
                                 // a stored 0 shows as 1; saveSettings subtracts the 1 again.
-                                this.firstRow.Value = et1.FirstRow + 1;
-                                this.key.Text = et1.Key;
+                                this.firstRow.Value = encryption.FirstRow + 1;
+                                this.key.Text = encryption.Key;
                             }
                         }
                     }
@@ -778,11 +778,9 @@ namespace apcryptwin
         {
             EncryptInfo ei = e.Argument as EncryptInfo;
             FileInfo fi = new FileInfo(ei.csvDataFile);
-            double s = chkListBox.CheckedItems.Count / 1.3;
-            s++;
-            Int64 csvsize = fi.Length;
-            double size = csvsize * s;
-            csvsize = (Int64)size;
+            double sizeFactor = chkListBox.CheckedItems.Count / 1.3;
+            sizeFactor++;
+            Int64 estimatedSize = (Int64)(fi.Length * sizeFactor);
             // The first check comes two seconds after this worker starts, by which point the
             // encryptor has usually created the output file; until the file exists nothing is
             // reported.
@@ -794,15 +792,15 @@ namespace apcryptwin
                 FileInfo cipherFile = new FileInfo(ei.cipherTextFile);
                 if (cipherFile.Exists)
                 {
-                    long s1 = cipherFile.Length;
+                    long cipherSize = cipherFile.Length;
                     // Capping the size at the estimate and the percentage at 95 keeps the bar from
                     // reaching 100 early; only a successful completion sets it to 100. The user
                     // state is the current size in kilobytes.
-                    if (s1 > csvsize) s1 = csvsize;
-                    double pc = (double)s1 / csvsize;
-                    pc = pc * 100;
-                    if (pc > 95) pc = 95;
-                    backgroundWorker2.ReportProgress(Convert.ToInt32(pc), s1 / 1024);
+                    if (cipherSize > estimatedSize) cipherSize = estimatedSize;
+                    double percent = (double)cipherSize / estimatedSize;
+                    percent = percent * 100;
+                    if (percent > 95) percent = 95;
+                    backgroundWorker2.ReportProgress(Convert.ToInt32(percent), cipherSize / 1024);
                 }
                 ThreadHelper.PauseThread(new System.TimeSpan(0, 0, 1));
             }
@@ -846,7 +844,7 @@ namespace apcryptwin
                     {
                         // Names come from the raw header line, not from the list items, so the "
                         // [sample]" suffixes shown with a header row never reach the file.
-                        string[] header = CsvParser.Split(srCSVParsData);
+                        string[] header = CsvParser.Split(headerLine);
                         colNames.Field.Add(header[chkListBox.CheckedIndices[i]]);
                     }
                     encryption.Item = colNames;
@@ -907,7 +905,7 @@ namespace apcryptwin
         /// </summary>
         private void initialiseScreen()
         {
-            this.srCSVParsData = null;
+            this.headerLine = null;
 
             Utils utilities = new Utils();
             utilities.checkFile(csvFile.Text);
